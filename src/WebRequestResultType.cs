@@ -1,0 +1,9 @@
+namespace Brironix.CloudFactory.Shared.GUI
+{
+  internal enum WebRequestResultType
+  {
+    Success,
+    NonSuccessStatusCode,
+    RequestFailed,
+  }
+}
