@@ -7,13 +7,13 @@ namespace Brironix.CloudFactory.Shared.GUI
 {
   internal static class CloudFactoryAPI
   {
-    private static string Resource => Brironix.CloudFactory.Shared.GUI.Configuration.ApiType == Brironix.CloudFactory.Shared.GUI.ApiType.Staging ? "https://service-staging.example" : "https://service.example";
+    private static string Resource => Configuration.ApiType == ApiType.Staging ? "https://service-staging.example" : "https://service.example";
 
-    private static string ServiceUri => Brironix.CloudFactory.Shared.ProxyClient.ProxyClient.TranslateUri(CloudFactoryAPI.Resource);
+    private static string ServiceUri => ProxyClient.ProxyClient.TranslateUri(Resource);
 
-    private static string AuthenticationUri => CloudFactoryAPI.ServiceUri + "/connect/token";
+    private static string AuthenticationUri => ServiceUri + "/connect/token";
 
-    private static string MainUri => CloudFactoryAPI.ServiceUri + "/api/";
+    private static string MainUri => ServiceUri + "/api/";
 
     private static APIApplication ThisApplication { get; set; }
 
@@ -21,21 +21,21 @@ namespace Brironix.CloudFactory.Shared.GUI
       string emailAddress,
       SecureString password)
     {
-      return CloudFactoryAPI.WebRequestResultFrom((Func<HttpResponseMessage>) (() => CloudFactoryAPI.AuthenticationEndpointResponseFor(emailAddress, password)), (Action<HttpResponseMessage>) (response =>
+      return WebRequestResultFrom(() => AuthenticationEndpointResponseFor(emailAddress, password), response =>
       {
-        CloudFactoryAuth auth = Brironix.CloudFactory.Shared.GUI.Configuration.Json.Deserialize<CloudFactoryAuth>(response.Content.ReadAsStringAsync().Result);
-        Brironix.CloudFactory.Shared.GUI.Configuration.LoginReaction(emailAddress, password, auth);
-      }));
+        CloudFactoryAuth auth = Configuration.Json.Deserialize<CloudFactoryAuth>(response.Content.ReadAsStringAsync().Result);
+        Configuration.LoginReaction(emailAddress, password, auth);
+      });
     }
 
     private static HttpResponseMessage AuthenticationEndpointResponseFor(
       string emailAddress,
       SecureString password)
     {
-      using (TrackingHttpClient client = CloudFactoryAPI.NewClient(false))
+      using (TrackingHttpClient client = NewClient(false))
       {
-        HttpResponseMessage response = (HttpResponseMessage) null;
-        password.WithContents((Action<string>) (passwordAsString => response = client.Post(CloudFactoryAPI.AuthenticationUri, (HttpContent) new FormUrlEncodedContent((IEnumerable<KeyValuePair<string, string>>) new Dictionary<string, string>()
+        HttpResponseMessage response = null;
+        password.WithContents(passwordAsString => response = client.Post(AuthenticationUri, new FormUrlEncodedContent(new Dictionary<string, string>()
         {
           {
             "grant_type",
@@ -51,27 +51,27 @@ namespace Brironix.CloudFactory.Shared.GUI
           },
           {
             "resource",
-            CloudFactoryAPI.Resource
+            Resource
           },
           {
             "scope",
             "offline_access openid"
           }
-        }))));
+        })));
         return response;
       }
     }
 
     public static WebRequestResult TryToRequestPasswordResetFor(string emailAddress)
     {
-      return CloudFactoryAPI.WebRequestResultFrom((Func<HttpResponseMessage>) (() => CloudFactoryAPI.ForgotPasswordEndpointResponseFor(emailAddress)));
+      return WebRequestResultFrom(() => ForgotPasswordEndpointResponseFor(emailAddress));
     }
 
     private static HttpResponseMessage ForgotPasswordEndpointResponseFor(
       string emailAddress)
     {
-      using (TrackingHttpClient newClient = CloudFactoryAPI.NewClient())
-        return newClient.PostJson<APIForgotPasswordRequest>("account/password/forgot", new APIForgotPasswordRequest()
+      using (TrackingHttpClient client = NewClient())
+        return client.PostJson("account/password/forgot", new APIForgotPasswordRequest()
         {
           EmailAddress = emailAddress
         });
@@ -83,7 +83,7 @@ namespace Brironix.CloudFactory.Shared.GUI
     {
       try
       {
-        handleSuccessfulResponse = handleSuccessfulResponse ?? (Action<HttpResponseMessage>) (_ => { });
+        handleSuccessfulResponse = handleSuccessfulResponse ?? (_ => { });
         HttpResponseMessage httpResponseMessage = getResponse();
         if (httpResponseMessage.IsSuccessStatusCode)
         {
@@ -94,32 +94,32 @@ namespace Brironix.CloudFactory.Shared.GUI
       }
       catch (Exception ex)
       {
-        Brironix.CloudFactory.Shared.GUI.Configuration.Telemetry.TrackHandledException(ex);
+        Configuration.Telemetry.TrackHandledException(ex);
         return WebRequestResult.RequestFailed(ex);
       }
     }
 
     public static string LatestVersionNumber()
     {
-      CloudFactoryAPI.RefreshApplicationData();
-      return CloudFactoryAPI.ThisApplication.LatestVersion;
+      RefreshApplicationData();
+      return ThisApplication.LatestVersion;
     }
 
     private static void RefreshApplicationData()
     {
-      using (TrackingHttpClient newClient = CloudFactoryAPI.NewClient())
+      using (TrackingHttpClient client = NewClient())
       {
-        HttpResponseMessage httpResponseMessage = newClient.Get(string.Format("applications/{0}", (object) Brironix.CloudFactory.Shared.GUI.Configuration.Application.ToolId));
+        HttpResponseMessage httpResponseMessage = client.Get(string.Format("applications/{0}", Configuration.Application.ToolId));
         httpResponseMessage.EnsureSuccessStatusCode();
-        CloudFactoryAPI.ThisApplication = Brironix.CloudFactory.Shared.GUI.Configuration.Json.Deserialize<APIApplication>(httpResponseMessage.Content.ReadAsStringAsync().Result);
+        ThisApplication = Configuration.Json.Deserialize<APIApplication>(httpResponseMessage.Content.ReadAsStringAsync().Result);
       }
     }
 
     public static byte[] UpdaterBytes()
     {
-      using (TrackingHttpClient client = CloudFactoryAPI.NewClient(false))
+      using (TrackingHttpClient client = NewClient(false))
       {
-        HttpResponseMessage httpResponseMessage = client.Get(CloudFactoryAPI.ThisApplication.UpdaterUri);
+        HttpResponseMessage httpResponseMessage = client.Get(ThisApplication.UpdaterUri);
         httpResponseMessage.EnsureSuccessStatusCode();
         return httpResponseMessage.Content.ReadAsByteArrayAsync().Result;
       }
@@ -128,9 +128,9 @@ namespace Brironix.CloudFactory.Shared.GUI
     private static TrackingHttpClient NewClient(
       bool withMainUriAsBaseAddress = true)
     {
-      TrackingHttpClient trackingHttpClient = new TrackingHttpClient((Func<string, string>) (absoluteUri => new Uri(absoluteUri).AbsolutePath));
+      TrackingHttpClient trackingHttpClient = new TrackingHttpClient(absoluteUri => new Uri(absoluteUri).AbsolutePath);
       if (withMainUriAsBaseAddress)
-        trackingHttpClient.BaseAddress = new Uri(CloudFactoryAPI.MainUri);
+        trackingHttpClient.BaseAddress = new Uri(MainUri);
       return trackingHttpClient;
     }
   }

@@ -23,18 +23,18 @@ namespace Brironix.CloudFactory.Shared.GUI
     public TrackingHttpClient(
       Func<string, string> telemetryUriFromAbsoluteUri = null)
     {
-      this.TelemetryUriFromAbsoluteUri = telemetryUriFromAbsoluteUri ?? (Func<string, string>) (uri => uri);
+      this.TelemetryUriFromAbsoluteUri = telemetryUriFromAbsoluteUri ?? (uri => uri);
     }
 
-    public HttpResponseMessage Get(string requestUri) => this.ResponseFrom(requestUri, (Func<HttpResponseMessage>) (() => this.UnderlyingClient.GetAsync(requestUri).Result));
+    public HttpResponseMessage Get(string requestUri) => this.ResponseFrom(requestUri, () => this.UnderlyingClient.GetAsync(requestUri).Result);
 
-    public HttpResponseMessage PostJson<T>(string requestUri, T dto) => this.ResponseFrom(requestUri, (Func<HttpResponseMessage>) (() =>
+    public HttpResponseMessage PostJson<T>(string requestUri, T dto) => this.ResponseFrom(requestUri, () =>
     {
-      StringContent content = new StringContent(Brironix.CloudFactory.Shared.GUI.Configuration.Json.Serialize<T>(dto), Encoding.UTF8, "application/json");
-      return this.UnderlyingClient.PostAsync(requestUri, (HttpContent) content).Result;
-    }));
+      StringContent content = new StringContent(Configuration.Json.Serialize(dto), Encoding.UTF8, "application/json");
+      return this.UnderlyingClient.PostAsync(requestUri, content).Result;
+    });
 
-    public HttpResponseMessage Post(string requestUri, HttpContent content) => this.ResponseFrom(requestUri, (Func<HttpResponseMessage>) (() => this.UnderlyingClient.PostAsync(requestUri, content).Result));
+    public HttpResponseMessage Post(string requestUri, HttpContent content) => this.ResponseFrom(requestUri, () => this.UnderlyingClient.PostAsync(requestUri, content).Result);
 
     private HttpResponseMessage ResponseFrom(
       string requestUri,
@@ -43,7 +43,7 @@ namespace Brironix.CloudFactory.Shared.GUI
       string uri = this.TelemetryUriFromRequestUri(requestUri);
       Stopwatch stopwatch = Stopwatch.StartNew();
       HttpResponseMessage httpResponseMessage = getResponse();
-      Brironix.CloudFactory.Shared.GUI.Configuration.Telemetry.TrackOutgoingHttpRequest(uri, stopwatch.Elapsed, httpResponseMessage.StatusCode);
+      Configuration.Telemetry.TrackOutgoingHttpRequest(uri, stopwatch.Elapsed, httpResponseMessage.StatusCode);
       return httpResponseMessage;
     }
 

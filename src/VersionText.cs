@@ -4,33 +4,33 @@ namespace Brironix.CloudFactory.Shared.GUI
 {
   internal static class VersionText
   {
-    public static event Action ValueChanged = (Action) (() => { });
+    public static event Action ValueChanged = () => { };
 
-    public static string Value { get; private set; } = !Configuration.Application.CanAutoUpdate ? string.Format("Version: {0} (Development Build)", (object) Brironix.CloudFactory.Shared.GUI.Configuration.Application.CurrentVersion) : string.Format("Version: {0}", (object) Brironix.CloudFactory.Shared.GUI.Configuration.Application.CurrentVersion);
+    public static string Value { get; private set; } = !Configuration.Application.CanAutoUpdate ? string.Format("Version: {0} (Development Build)", Configuration.Application.CurrentVersion) : string.Format("Version: {0}", Configuration.Application.CurrentVersion);
 
-    public static bool IsForLatestVersion => VersionText.Value.EndsWith(" (Latest)");
+    public static bool IsForLatestVersion => Value.EndsWith(" (Latest)");
 
-    public static bool IsForOutdatedVersion => VersionText.Value.EndsWith(" (Update Available)");
+    public static bool IsForOutdatedVersion => Value.EndsWith(" (Update Available)");
 
     private static bool LatestVersionFetchStarted { get; set; }
 
     public static void FetchLatestVersionInfoIfNeeded()
     {
-      if (!Brironix.CloudFactory.Shared.GUI.Configuration.Application.CanAutoUpdate || VersionText.LatestVersionFetchStarted)
+      if (!Configuration.Application.CanAutoUpdate || LatestVersionFetchStarted)
         return;
-      VersionText.LatestVersionFetchStarted = true;
-      BackgroundDispatcher.RunInBackground(new Action(VersionText.FetchLatestVersionInfo));
+      LatestVersionFetchStarted = true;
+      BackgroundDispatcher.RunInBackground(FetchLatestVersionInfo);
     }
 
     private static void FetchLatestVersionInfo()
     {
       try
       {
-        if (CloudFactoryAPI.LatestVersionNumber() == Brironix.CloudFactory.Shared.GUI.Configuration.Application.CurrentVersion)
-          VersionText.Value = string.Format("Version: {0} (Latest)", (object) Brironix.CloudFactory.Shared.GUI.Configuration.Application.CurrentVersion);
+        if (CloudFactoryAPI.LatestVersionNumber() == Configuration.Application.CurrentVersion)
+          Value = string.Format("Version: {0} (Latest)", Configuration.Application.CurrentVersion);
         else
-          VersionText.Value = string.Format("Version: {0} (Update Available)", (object) Brironix.CloudFactory.Shared.GUI.Configuration.Application.CurrentVersion);
-        VersionText.ValueChanged();
+          Value = string.Format("Version: {0} (Update Available)", Configuration.Application.CurrentVersion);
+        ValueChanged();
       }
       catch (Exception ex)
       {
