@@ -8,7 +8,7 @@ namespace Brironix.CloudFactory.Shared.GUI
         public static void RunInBackground(Action action)
         {
             var worker = new BackgroundWorker();
-            worker.DoWork += new DoWorkEventHandler(delegate(object s, DoWorkEventArgs e)
+            worker.DoWork += delegate
             {
                 try
                 {
@@ -18,7 +18,7 @@ namespace Brironix.CloudFactory.Shared.GUI
                 {
                     ExceptionDisplayer.Display(exception);
                 }
-            });
+            };
             worker.RunWorkerAsync();
         }
     }

@@ -13,7 +13,7 @@ namespace Brironix.CloudFactory.Shared.GUI
         {
             var visual = new DrawingVisual();
             using (var context = visual.RenderOpen())
-                context.DrawText(new FormattedText(character.ToString() ?? "",
+                context.DrawText(new FormattedText(character.ToString(),
                         System.Globalization.CultureInfo.InvariantCulture,
                         FlowDirection.LeftToRight,
                         Typeface,

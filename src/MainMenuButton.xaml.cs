@@ -12,7 +12,7 @@ namespace Brironix.CloudFactory.Shared.GUI
     public ImageSource EnabledIcon
     {
       get => (ImageSource) this.GetValue(MainMenuButton.EnabledIconDependencyProperty);
-      set => this.SetValue(MainMenuButton.EnabledIconDependencyProperty, (object) value);
+      set => this.SetValue(MainMenuButton.EnabledIconDependencyProperty, value);
     }
 
     private static DependencyProperty DisabledIconDependencyProperty { get; } = DependencyProperty.Register(nameof (DisabledIcon), typeof (ImageSource), typeof (MainMenuButton));
@@ -20,7 +20,7 @@ namespace Brironix.CloudFactory.Shared.GUI
     public ImageSource DisabledIcon
     {
       get => (ImageSource) this.GetValue(MainMenuButton.DisabledIconDependencyProperty);
-      set => this.SetValue(MainMenuButton.DisabledIconDependencyProperty, (object) value);
+      set => this.SetValue(MainMenuButton.DisabledIconDependencyProperty, value);
     }
 
     private static DependencyProperty TextDependencyProperty { get; } = DependencyProperty.Register(nameof (Text), typeof (string), typeof (MainMenuButton));
@@ -28,7 +28,7 @@ namespace Brironix.CloudFactory.Shared.GUI
     public string Text
     {
       get => (string) this.GetValue(MainMenuButton.TextDependencyProperty);
-      set => this.SetValue(MainMenuButton.TextDependencyProperty, (object) value);
+      set => this.SetValue(MainMenuButton.TextDependencyProperty, value);
     }
 
     private static DependencyProperty CommandDependencyProperty { get; } = DependencyProperty.Register(nameof (Command), typeof (ICommand), typeof (MainMenuButton));
@@ -36,7 +36,7 @@ namespace Brironix.CloudFactory.Shared.GUI
     public ICommand Command
     {
       get => (ICommand) this.GetValue(MainMenuButton.CommandDependencyProperty);
-      set => this.SetValue(MainMenuButton.CommandDependencyProperty, (object) value);
+      set => this.SetValue(MainMenuButton.CommandDependencyProperty, value);
     }
 
     public MainMenuButton() => this.InitializeComponent();

@@ -8,7 +8,7 @@ namespace Brironix.CloudFactory.Shared.GUI
 {
   public class PasswordBoxToSecureStringConverter : IValueConverter
   {
-    public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => (object) (Func<SecureString>) (() => ((PasswordBox) value).SecurePassword);
+    public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => (Func<SecureString>) (() => ((PasswordBox) value).SecurePassword);
 
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => throw new NotSupportedException();
   }

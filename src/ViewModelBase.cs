@@ -8,19 +8,19 @@ namespace Brironix.CloudFactory.Shared.GUI
   {
     private string[] PublicProperties { get; set; }
 
-    public event PropertyChangedEventHandler PropertyChanged = (PropertyChangedEventHandler) ((sender, args) => { });
+    public event PropertyChangedEventHandler PropertyChanged = (sender, args) => { };
 
     protected void RaisePropertyChangedForAllProperties()
     {
       if (this.PublicProperties == null)
-        this.PublicProperties = ((object) this).GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public).Select<PropertyInfo, string>((System.Func<PropertyInfo, string>) (property => property.Name)).ToArray<string>();
+        this.PublicProperties = this.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public).Select(property => property.Name).ToArray();
       this.RaisePropertyChanged(this.PublicProperties);
     }
 
     protected void RaisePropertyChanged(params string[] propertyNames)
     {
       foreach (string propertyName in propertyNames)
-        this.PropertyChanged((object) this, new PropertyChangedEventArgs(propertyName));
+        this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
     }
   }
 }

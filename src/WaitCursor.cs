@@ -14,7 +14,7 @@ namespace Brironix.CloudFactory.Shared.GUI
       }
       finally
       {
-        Mouse.OverrideCursor = (Cursor) null;
+        Mouse.OverrideCursor = null;
       }
     }
   }
