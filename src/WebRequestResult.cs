@@ -16,16 +16,12 @@ namespace Brironix.CloudFactory.Shared.GUI
     public static WebRequestResult NonSuccessStatusCode(
       HttpStatusCode statusCode)
     {
-      WebRequestResult nonSuccessStatusCode = new WebRequestResult(WebRequestResultType.NonSuccessStatusCode);
-      nonSuccessStatusCode.StatusCode = statusCode;
-      return nonSuccessStatusCode;
+      return new WebRequestResult(WebRequestResultType.NonSuccessStatusCode) { StatusCode = statusCode };
     }
 
     public static WebRequestResult RequestFailed(Exception exception)
     {
-      WebRequestResult requestFailed = new WebRequestResult(WebRequestResultType.RequestFailed);
-      requestFailed.Exception = exception;
-      return requestFailed;
+      return new WebRequestResult(WebRequestResultType.RequestFailed) { Exception = exception };
     }
 
     private WebRequestResult(WebRequestResultType type) => this.Type = type;
