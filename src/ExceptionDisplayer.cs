@@ -12,9 +12,9 @@ namespace Brironix.CloudFactory.Shared.GUI
             Display(transformMessage(ExceptionFormatter.MessageFor(exception)), caption);
         }
 
-        public static void Display(string exception, string caption = "Error")
+        public static void Display(string message, string caption = "Error")
         {
-            MessageBox.Show(exception, caption, MessageBoxButton.OK, MessageBoxImage.Error);
+            MessageBox.Show(message, caption, MessageBoxButton.OK, MessageBoxImage.Error);
         }
     }
 }

@@ -8,15 +8,15 @@ namespace Brironix.CloudFactory.Shared.GUI
   {
     public static void WithContents(this SecureString self, Action<string> action)
     {
-      IntPtr zero = IntPtr.Zero;
+      IntPtr unmanagedString = IntPtr.Zero;
       try
       {
-        zero = Marshal.SecureStringToGlobalAllocUnicode(self);
-        action(Marshal.PtrToStringUni(zero));
+        unmanagedString = Marshal.SecureStringToGlobalAllocUnicode(self);
+        action(Marshal.PtrToStringUni(unmanagedString));
       }
       finally
       {
-        Marshal.ZeroFreeGlobalAllocUnicode(zero);
+        Marshal.ZeroFreeGlobalAllocUnicode(unmanagedString);
       }
     }
   }
