@@ -1,3 +1,4 @@
+using System;
 using System.Net;
 
 namespace Brironix.CloudFactory.Shared.GUI
@@ -13,9 +14,9 @@ namespace Brironix.CloudFactory.Shared.GUI
   {
     void TrackGuiStartup();
 
-    void TrackOutgoingHttpRequest(string uri, System.TimeSpan duration, HttpStatusCode status);
+    void TrackOutgoingHttpRequest(string uri, TimeSpan duration, HttpStatusCode status);
 
-    void TrackHandledException(System.Exception exception);
+    void TrackHandledException(Exception exception);
   }
 
   public enum ApiType
